@@ -1,0 +1,9 @@
+namespace ELNERIO.Command
+{
+	class P2D : BCADCommand
+	{
+        protected override void _RunCommand()
+        {
+        }
+    }
+}
