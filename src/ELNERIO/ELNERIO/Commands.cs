@@ -160,6 +160,20 @@ namespace ELNERIO
             m.RunCommand();           
         }
 
+        [CommandMethod("ObleRa_CREATE_WALL")]
+        public static void ELNERIO_CREATEWALL()
+        {
+            CreateWall m = new CreateWall();
+            m.RunCommand();
+        }
+
+        [CommandMethod("ObleRa_ADD_TEXT")]
+        public static void ELNERIO_ADDTEXT()
+        {
+            AddText m = new AddText();
+            m.RunCommand();
+        }
+
         /// <summary>
         /// view log information
         /// </summary>

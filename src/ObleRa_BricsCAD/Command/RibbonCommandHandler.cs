@@ -9,7 +9,6 @@ using System.Windows.Input;
 using TELRINEX.Common.Logs;
 
 using Autodesk.AutoCAD.Windows;
-using TELRINEX.Common.Tree;
 
 namespace ELNERIO.Command
 {

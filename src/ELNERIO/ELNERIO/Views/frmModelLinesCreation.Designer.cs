@@ -19,7 +19,7 @@ namespace ELNERIO.Views
         protected override void SetLineType()
         {
             Close();
-            BCADCommandUtil.SendCommand("_LT\rELNERIO_CREATEMODELLINE\r", "");
+            BCADCommandUtil.SendCommand("_LT\rObleRa_CREATE_MODELLINE\r", "");
         }        
 
         protected override bool CreateModelLine(List<string> lstPoints)

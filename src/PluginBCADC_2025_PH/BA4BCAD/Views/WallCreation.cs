@@ -67,7 +67,7 @@ namespace ELNERIO.Views
             this.btnOpenAndFinish.Text = Resx.GetString("WALL.FINISH_OPEN_ROOM");
             this.btnHelp.Text = Resx.GetString("HELP");
 
-            this.pbPreview.Image = Image.FromFile(Path.Combine(Path.GetDirectoryName(typeof(WallCreation).Assembly.Location), @"Resources\img\Wall1.png"));
+            this.pbPreview.Image = Image.FromFile(Path.Combine(Path.GetDirectoryName(typeof(WallCreation).Assembly.Location), "Resources", "img", "Wall1.png"));
             this.tbCommandString.Text = Resx.GetString("WALL.PC_FIRST_POINT");
 
             this.numHeight.Value = decimal.Parse(Autodesk.AutoCAD.ApplicationServices.Core.Application.GetSystemVariable("PSOLHEIGHT").ToString());

@@ -18,10 +18,11 @@ namespace ELNERIO.Clss._4CAD
 
         static bool GetType(LSEElement element)
         {
-            var p0 = element.Geometry.Controls.Point3d[0].Value.Split(' ')[2];
-            var p1 = element.Geometry.Controls.Point3d[1].Value.Split(' ')[2];
-            var p2 = element.Geometry.Controls.Point3d[2].Value.Split(' ')[2];
-            var p3 = element.Geometry.Controls.Point3d[3].Value.Split(' ')[2];
+            var points = element.Geometry.Controls?.Point3d ?? new[] { element.Geometry.PX, element.Geometry.NX, element.Geometry.PY, element.Geometry.NY };
+            var p0 = points[0].Value.Split(' ')[2];
+            var p1 = points[1].Value.Split(' ')[2];
+            var p2 = points[2].Value.Split(' ')[2];
+            var p3 = points[3].Value.Split(' ')[2];
             if (p0 == p1 && p2 == p3)
                 return false;
             else
@@ -59,13 +60,13 @@ namespace ELNERIO.Clss._4CAD
             var filePath = Path.GetFullPath(InterfaceListener.LSE_VERSION > (decimal)3.3 ? element.Process.References.FilePath[0].Value : element.Process.FilePath.Value);
             var dirName = Path.GetDirectoryName(filePath);
             var filename = Path.GetFileNameWithoutExtension(filePath);
-            if (FrmSettings.ImpAsDwg)
+            if (TELRINEXSettings.ReadSettings()?.ImportAsDwg ?? FrmSettings.ImpAsDwg)
             {
                 Document acDoc = Application.DocumentManager.MdiActiveDocument;
                 acDoc.LockDocument();
                 Database acCurDb = acDoc.Database;
 
-                dirName = dirName + "\\" + filename + "_layout.dwg";
+                dirName = Path.Combine(dirName, filename + "_layout.dwg");
                 Vector3d ctr = (_p0 + _p1) * 0.5;
                 Vector3d a1 = new Vector3d((_p1 - ctr).Length, (_p3 - ctr).Length, (_p5 - ctr).Length) * -1;
                 Vector3d a2 = new Vector3d((_p0 - ctr).Length, (_p2 - ctr).Length, (_p4 - ctr).Length);
@@ -493,7 +494,7 @@ namespace ELNERIO.Clss._4CAD
                         if (node.XrefStatus == XrefStatus.Resolved)
                         {
                             BlockTableRecord blockRecord = trans.GetObject(node.BlockTableRecordId, OpenMode.ForRead) as BlockTableRecord;
-                            string name = Path.GetFileNameWithoutExtension(element.Process.References.FilePath[0].Value) + "_layout";
+                            string name = Path.GetFileNameWithoutExtension(InterfaceListener.LSE_VERSION > (decimal)3.3 ? element.Process.References.FilePath[0].Value : element.Process.FilePath.Value) + "_layout";
                             if (Path.GetFileNameWithoutExtension(node.Database.Filename) == name)
                             {
                                 ObjectId blockRecordId = blockRecord.ObjectId;

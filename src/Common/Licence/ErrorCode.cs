@@ -1,0 +1,11 @@
+namespace TELRINEX.Licence
+{
+    public enum ErrorCode
+    {
+        None,
+        LicenseNotFound,
+        LicenseKeyCannotBeUsedForThisProduct,
+        LicenceTrialMode,
+        LicenseVerificationFailed
+    }
+}
