@@ -57,10 +57,12 @@ namespace ELNERIO.Tests
                 return (T)tr.GetObject(id(db), OpenMode.ForRead);
         }
 
+        internal static StringWriter Captured = new StringWriter();
+
         internal static string Output(Action action, string input = "")
         {
             TextWriter output = Console.Out;
-            StringWriter writer = new StringWriter();
+            StringWriter writer = Captured = new StringWriter();
             Console.SetOut(writer);
             Console.SetIn(new StringReader(input));
             try
@@ -103,9 +105,38 @@ namespace ELNERIO.Tests
             return "<Element type=\"point\" uuid=\"p" + counter + "\" time=\"" + counter + "\"><Geometry><Origin3d>" + origin + "</Origin3d><Point3d>" + xyz + "</Point3d></Geometry></Element>";
         }
 
+        /// <summary>Picks a point in ObleRa and waits until the listener has handed it on.</summary>
         internal static void Pick(string xyz, string origin = "0 0 100")
         {
+            bool delivered = false;
+            Action<string, LSEElement> handler = (p, e) => delivered = true;
+            InterfaceListener.OnPointPicked += handler;
             Send(Point(xyz, origin));
+            Xunit.Assert.True(Until(() => delivered));
+            InterfaceListener.OnPointPicked -= handler;
+        }
+
+        internal static LSEElement Parse(string type, string body, string version = "3.4")
+        {
+            InterfaceListener.LSE_VERSION = decimal.Parse(version, System.Globalization.CultureInfo.InvariantCulture);
+            return Serializer.Deserialize<LSE>("<LSE><Element type=\"" + type + "\" uuid=\"u\" name=\"E\">" + body + "</Element></LSE>").Element[0];
+        }
+
+        internal static string DataFile(string name)
+        {
+            return Path.Combine(Dir, "config", "TELRINEX", "ObleRa", name);
+        }
+
+        internal static string Tile(string file, string leftBottom, string leftUpper, string rightBottom, string rightUpper)
+        {
+            Write(file, "png");
+            return "<Tile FilePath=\"" + file + "\" CornerLeftBottom=\"" + leftBottom + "\" CornerLeftUpper=\"" + leftUpper + "\" CornerRightBottom=\"" + rightBottom + "\" CornerRightUpper=\"" + rightUpper + "\"/>";
+        }
+
+        internal static void UpdateUrl(string url)
+        {
+            File.WriteAllText(Path.Combine(Path.GetDirectoryName(typeof(Serializer).Assembly.Location), "Servers.xml"),
+                "<Servers><LicenseServer>http://127.0.0.1:48080/licence</LicenseServer><UpdateUrl>" + url + "</UpdateUrl></Servers>");
         }
 
         /// <summary>Sends one element as ObleRa exports it and returns it as the listener hands it on.</summary>

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.IO;
 using System.Threading;
+using System.Windows.Forms;
 using TELRINEX.Common.Clss;
 using TELRINEX.Common.Logs;
 
@@ -121,6 +122,8 @@ namespace TELRINEX.Common.Interface
             try
             {
                 ISynchronizeInvoke sync = SynchronizingObject;
+                if (sync is Control control && control.IsDisposed)
+                    sync = null;
                 if (sync != null && sync.InvokeRequired)
                     sync.Invoke(raise, null);
                 else

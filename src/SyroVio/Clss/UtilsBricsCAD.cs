@@ -21,7 +21,8 @@ namespace ELNERIO.Clss
 					db.CurrentSpaceId, Autodesk.AutoCAD.DatabaseServices.OpenMode.ForRead, false)).GetEnumerator())
 			{
 				while (enumerator.MoveNext())
-					yield return (T)((object)tr.GetObject(enumerator.Current, Autodesk.AutoCAD.DatabaseServices.OpenMode.ForRead));
+					if (tr.GetObject(enumerator.Current, Autodesk.AutoCAD.DatabaseServices.OpenMode.ForRead) is T entity)
+						yield return entity;
 			}
 			yield break;
 		}
