@@ -116,6 +116,25 @@ namespace ELNERIO.Tests
             InterfaceListener.OnPointPicked -= handler;
         }
 
+        /// <summary>Connects as ObleRa_CONNECT_OBLERA does, with the ribbon's connect button that CreateButtons would make; disconnects and clears the modes after.</summary>
+        internal static void Connected(Action action)
+        {
+            typeof(Buttons).GetField("btnConnect_oblera", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, new Autodesk.Windows.RibbonButton());
+            Command.CONNECT_OBLERA.Connect();
+            try
+            {
+                action();
+            }
+            finally
+            {
+                Command.CONNECT_OBLERA.Disconnect();
+                Command.CONNECT_OBLERA.Is_LockOrFixX = Command.CONNECT_OBLERA.Is_LockOrFixY = Command.CONNECT_OBLERA.Is_LockOrFixZ = false;
+                Command.CONNECT_OBLERA.SetZ = Command.CONNECT_OBLERA.Is_2D = Command.CONNECT_OBLERA.P_XY_Z = false;
+                Command.CONNECT_OBLERA.LockOrFix = Command.LockOrFix.Lock;
+                Command.CONNECT_OBLERA.Z_Coordinate = 0;
+            }
+        }
+
         internal static LSEElement Parse(string type, string body, string version = "3.4")
         {
             InterfaceListener.LSE_VERSION = decimal.Parse(version, System.Globalization.CultureInfo.InvariantCulture);
