@@ -37,6 +37,7 @@ namespace Autodesk.AutoCAD.DatabaseServices
         public Handle Handle { get; }
         public bool IsNull => Handle.Value == 0;
         public bool IsValid => !IsNull && Database.Find(this) != null;
+        public bool IsErased => !IsNull && Database.Find(this) == null;
         public RXClass ObjectClass => RXObject.GetClass(Database.Find(this).GetType());
 
         public static bool operator ==(ObjectId a, ObjectId b) => a.Handle.Value == b.Handle.Value && (a.IsNull || a.Database == b.Database);

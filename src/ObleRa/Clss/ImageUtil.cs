@@ -45,6 +45,8 @@ namespace ELNERIO.Clss
                         //find rasterImage which use this imgDef
                         foreach (ObjectId imgId in imgIds)
                         {
+                            if (imgId.IsErased)
+                                continue;
                             RasterImage ri = tr.GetObject(imgId, OpenMode.ForRead) as RasterImage;
 
                             if (ri != null && ri.ImageDefId == imgDefId)
