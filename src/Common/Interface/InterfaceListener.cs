@@ -11,7 +11,7 @@ namespace TELRINEX.Common.Interface
 {
     public static class InterfaceListener
     {
-        public const string POINT_TYPE = "point";
+        private const string POINT_TYPE = "point";
 
         public static decimal LSE_VERSION = 3.4m;
         public static ISynchronizeInvoke SynchronizingObject;
