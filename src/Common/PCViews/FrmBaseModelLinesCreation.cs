@@ -95,7 +95,7 @@ namespace PCViews
             // 
             this.rbLine.AutoSize = true;
             this.rbLine.Checked = true;
-            this.rbLine.Location = new System.Drawing.Point(12, 12);
+            this.rbLine.Location = new System.Drawing.Point(16, 16);
             this.rbLine.Name = "rbLine";
             this.rbLine.TabIndex = 0;
             this.rbLine.TabStop = true;
@@ -104,45 +104,45 @@ namespace PCViews
             // rbTriangle
             // 
             this.rbTriangle.AutoSize = true;
-            this.rbTriangle.Location = new System.Drawing.Point(12, 36);
+            this.rbTriangle.Location = new System.Drawing.Point(16, 70);
             this.rbTriangle.Name = "rbTriangle";
             this.rbTriangle.TabIndex = 1;
             this.rbTriangle.Text = "rbTriangle";
             // 
             // lbPoints
             // 
-            this.lbPoints.Location = new System.Drawing.Point(12, 62);
+            this.lbPoints.Location = new System.Drawing.Point(16, 124);
             this.lbPoints.Name = "lbPoints";
-            this.lbPoints.Size = new System.Drawing.Size(276, 56);
+            this.lbPoints.Size = new System.Drawing.Size(1841, 380);
             this.lbPoints.TabIndex = 2;
             // 
             // lbStatus
             // 
-            this.lbStatus.Location = new System.Drawing.Point(12, 124);
+            this.lbStatus.Location = new System.Drawing.Point(16, 520);
             this.lbStatus.Name = "lbStatus";
-            this.lbStatus.Size = new System.Drawing.Size(276, 20);
+            this.lbStatus.Size = new System.Drawing.Size(1841, 55);
             // 
             // btnLineType
             // 
-            this.btnLineType.Location = new System.Drawing.Point(12, 150);
+            this.btnLineType.Location = new System.Drawing.Point(16, 659);
             this.btnLineType.Name = "btnLineType";
-            this.btnLineType.Size = new System.Drawing.Size(130, 23);
+            this.btnLineType.Size = new System.Drawing.Size(912, 55);
             this.btnLineType.TabIndex = 3;
             this.btnLineType.Text = "btnLineType";
             this.btnLineType.Click += new System.EventHandler(this.btnLineType_Click);
             // 
             // btnClose
             // 
-            this.btnClose.Location = new System.Drawing.Point(158, 150);
+            this.btnClose.Location = new System.Drawing.Point(945, 659);
             this.btnClose.Name = "btnClose";
-            this.btnClose.Size = new System.Drawing.Size(130, 23);
+            this.btnClose.Size = new System.Drawing.Size(912, 55);
             this.btnClose.TabIndex = 4;
             this.btnClose.Text = "btnClose";
             this.btnClose.Click += new System.EventHandler(this.btnClose_Click);
             // 
             // FrmBaseModelLinesCreation
             // 
-            this.ClientSize = new System.Drawing.Size(300, 185);
+            this.ClientSize = new System.Drawing.Size(1873, 730);
             this.Controls.Add(this.rbLine);
             this.Controls.Add(this.rbTriangle);
             this.Controls.Add(this.lbPoints);
