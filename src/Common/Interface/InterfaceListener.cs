@@ -99,7 +99,8 @@ namespace TELRINEX.Common.Interface
             {
                 try
                 {
-                    return Serializer.Deserialize<LSE>(File.ReadAllText(path));
+                    using (StreamReader reader = new StreamReader(new FileStream(path, FileMode.Open, FileAccess.Read, FileShare.ReadWrite | FileShare.Delete)))
+                        return Serializer.Deserialize<LSE>(reader.ReadToEnd());
                 }
                 catch (Exception ex) when (ex is IOException || ex is InvalidOperationException)
                 {
