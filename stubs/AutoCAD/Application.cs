@@ -7,12 +7,36 @@ using Autodesk.AutoCAD.EditorInput;
 
 namespace Autodesk.AutoCAD.ApplicationServices
 {
+    public enum DocumentLockMode { NotLocked, Write }
+
     public class DocumentLock : IDisposable
     {
+        private Document document;
+
+        internal DocumentLock(Document document)
+        {
+            this.document = document;
+        }
+
         public void Dispose()
         {
+            if (document != null)
+                document.Locks--;
+            document = null;
         }
     }
+
+    public class CommandEventArgs : EventArgs
+    {
+        internal CommandEventArgs(string globalCommandName)
+        {
+            GlobalCommandName = globalCommandName;
+        }
+
+        public string GlobalCommandName { get; }
+    }
+
+    public delegate void CommandEventHandler(object sender, CommandEventArgs e);
 
     public class Document
     {
@@ -28,10 +52,19 @@ namespace Autodesk.AutoCAD.ApplicationServices
         public Editor Editor { get; }
         internal string ActiveCommand = "";
         internal string CurrentView;
+        internal int Locks;
+
+        public event CommandEventHandler CommandWillStart;
 
         public DocumentLock LockDocument()
         {
-            return new DocumentLock();
+            Locks++;
+            return new DocumentLock(this);
+        }
+
+        public DocumentLockMode LockMode()
+        {
+            return Locks == 0 ? DocumentLockMode.NotLocked : DocumentLockMode.Write;
         }
 
         public void SendStringToExecute(string command, bool activate, bool wrapUpInactiveDoc, bool echoCommand)
@@ -54,7 +87,10 @@ namespace Autodesk.AutoCAD.ApplicationServices
                 if (inputs[i].Length == 0)
                     ActiveCommand = "";
                 else if (ActiveCommand.Length == 0)
+                {
                     ActiveCommand = inputs[i].ToUpperInvariant();
+                    CommandWillStart?.Invoke(this, new CommandEventArgs(ActiveCommand));
+                }
             }
         }
     }

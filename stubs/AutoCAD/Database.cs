@@ -72,13 +72,18 @@ namespace Autodesk.AutoCAD.DatabaseServices
         public ObjectId ObjectId { get; internal set; }
         public Handle Handle => ObjectId.Handle;
         public ResultBuffer XData { get; set; }
+        public bool IsWriteEnabled { get; internal set; }
 
         public void UpgradeOpen()
         {
+            if (IsWriteEnabled)
+                throw new Exception("eWasOpenForWrite");
+            IsWriteEnabled = true;
         }
 
         public void DowngradeOpen()
         {
+            IsWriteEnabled = false;
         }
 
         public void Erase()
@@ -214,6 +219,7 @@ namespace Autodesk.AutoCAD.DatabaseServices
     public class Transaction : IDisposable
     {
         private readonly Database database;
+        private readonly List<DBObject> opened = new List<DBObject>();
 
         internal Transaction(Database database)
         {
@@ -222,7 +228,10 @@ namespace Autodesk.AutoCAD.DatabaseServices
 
         public DBObject GetObject(ObjectId id, OpenMode mode)
         {
-            return database.Find(id) ?? throw new Exception(id.IsNull ? "eNullObjectId" : "eWasErased");
+            DBObject obj = database.Find(id) ?? throw new Exception(id.IsNull ? "eNullObjectId" : "eWasErased");
+            opened.Add(obj);
+            obj.IsWriteEnabled |= mode == OpenMode.ForWrite;
+            return obj;
         }
 
         public DBObject GetObject(ObjectId id, OpenMode mode, bool openErased)
@@ -236,6 +245,8 @@ namespace Autodesk.AutoCAD.DatabaseServices
                 database.Add(obj, obj.Owner);
             else
                 obj.Erase();
+            opened.Add(obj);
+            obj.IsWriteEnabled = true;
         }
 
         public void Commit()
@@ -244,6 +255,8 @@ namespace Autodesk.AutoCAD.DatabaseServices
 
         public void Dispose()
         {
+            foreach (DBObject obj in opened)
+                obj.IsWriteEnabled = false;
         }
     }
 

@@ -4,6 +4,7 @@ using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
+using Autodesk.AutoCAD.ApplicationServices;
 using Autodesk.AutoCAD.DatabaseServices;
 using Autodesk.AutoCAD.Geometry;
 using Autodesk.Windows;
@@ -31,11 +32,11 @@ namespace ELNERIO.Tests
             return "<Controls><Point3d>1 0 " + z0 + "</Point3d><Point3d>0 0 " + z1 + "</Point3d><Point3d>1 1 1</Point3d><Point3d>1 -1 1</Point3d><Point3d>1 0 2</Point3d><Point3d>1 0 0</Point3d></Controls>";
         }
 
-        private static LSEElement Section(string name)
+        private static LSEElement Section(string name, string z1 = "1")
         {
             string tiles = Cad.Write(name + ".lse", "<LSE version=\"3.4\"><Sheets><Sheet>" + Cad.Tile(name + "_1.png", "0 0 0", "0 0 1", "1 0 0", "1 0 1")
                 + Cad.Tile(name + "_2.png", "1 0 0", "1 0 1", "2 0 0", "2 0 1") + "</Sheet></Sheets></LSE>");
-            return Cad.Element("section", "<Process><References><FilePath>" + tiles + "</FilePath></References></Process><Geometry>" + Controls("0", "1") + "</Geometry>", name: name);
+            return Cad.Element("section", "<Process><References><FilePath>" + tiles + "</FilePath></References></Process><Geometry>" + Controls("0", z1) + "</Geometry>", name: name);
         }
 
         [Fact]
@@ -89,8 +90,14 @@ namespace ELNERIO.Tests
                 Assert.Contains("PC_Tools_DE", File.ReadAllText(loadLsp));
                 Assert.Contains("Deutsch", TELRINEX.Common.Statistic.StatisticsHelper.Statistics().System.Languages);
                 string[] shown = null;
-                Cad.Dialogs(Commands.ELNERIO_OPTIONS, f => shown = shown ?? new[] { f.Text, Cad.Control<ComboBox>(f, "ImportAs").Text, Cad.Control<TextBox>(f, "txtRALVOROPath").Text });
+                Cad.Dialogs(Commands.ELNERIO_OPTIONS, f =>
+                {
+                    shown = shown ?? new[] { f.Text, Cad.Control<ComboBox>(f, "ImportAs").Text, Cad.Control<TextBox>(f, "txtRALVOROPath").Text };
+                    if (f is FrmSettings)
+                        Cad.Dialogs(Cad.Control<Button>(f, "btnBrowse").PerformClick, d => { });
+                });
                 Assert.Equal(new[] { "ObleRa Optionen", "Images", Cad.InterfaceFile }, shown);
+                Assert.Equal(Cad.InterfaceFile, TELRINEXSettings.ReadSettings().InterfacePath);
             }
             finally
             {
@@ -102,58 +109,80 @@ namespace ELNERIO.Tests
         [Fact]
         public void J06a_SectionAsImagesInsertsTilesSectionViewAndUcs()
         {
-            Database db = Cad.NewDrawing().Database;
+            Document doc = Cad.NewDrawing();
+            Database db = doc.Database;
             LSEElement section = Section("sec1");
             string output = Cad.Output(() => ObleRaCommandProcessor.Insert(section));
+            Assert.Equal(DocumentLockMode.NotLocked, doc.LockMode());
             Assert.Equal(2, Cad.All<RasterImage>(db).Count);
             Assert.Equal(new Point3d(1000, 0, 0), Cad.All<RasterImage>(db)[1].Orientation.Origin);
             Assert.Equal("sec1", Assert.Single(Cad.All<Section>(db)).Name);
             Assert.True(Cad.Table<ViewTable>(db, d => d.ViewTableId).Has("sec1_View"));
             Assert.True(Cad.Table<UcsTable>(db, d => d.UcsTableId).Has("sec1"));
             Assert.Contains("_UCS\nNA\nR\nsec1\n", output);
+            Cad.Output(() => ObleRaCommandProcessor.Delete(section));
+            Assert.Empty(Cad.All<RasterImage>(db));
+            Assert.Equal(DocumentLockMode.NotLocked, doc.LockMode());
         }
 
         [Fact]
         public void J06b_SectionAsDwgAttachesTheLayoutXrefAndDeleteDetachesIt()
         {
-            Database db = Cad.NewDrawing(importAsDwg: true).Database;
+            Document doc = Cad.NewDrawing(importAsDwg: true);
+            Database db = doc.Database;
+            LSEElement layout = Section("secl", "0");
             LSEElement section = Section("secd");
+            Cad.Write("secl_layout.dwg", "dwg");
             Cad.Write("secd_layout.dwg", "dwg");
+            Cad.Output(() => ObleRaCommandProcessor.Insert(layout));
             Cad.Output(() => ObleRaCommandProcessor.Insert(section));
+            Assert.Equal(DocumentLockMode.NotLocked, doc.LockMode());
+            UcsTable ucs = Cad.Table<UcsTable>(db, d => d.UcsTableId);
+            Assert.Equal(new[] { new Point3d(0, 0, 1000), Point3d.Origin }, new[] { "secl", "secd" }.Select(n => Cad.Table<UcsTableRecord>(db, d => ucs[n]).Origin));
             BlockTable blocks = Cad.Table<BlockTable>(db, d => d.BlockTableId);
-            Assert.True(blocks.Has("secd"));
-            Assert.Equal(blocks["secd"], Assert.Single(Cad.All<BlockReference>(db)).BlockTableRecord);
+            Assert.Equal(new[] { blocks["secl"], blocks["secd"] }, Cad.All<BlockReference>(db).Select(r => r.BlockTableRecord));
             Assert.Empty(Cad.All<RasterImage>(db));
             Cad.Output(() => ObleRaCommandProcessor.Delete(section));
             Assert.False(blocks.Has("secd"));
-            Assert.Empty(Cad.All<BlockReference>(db));
+            Assert.Equal(blocks["secl"], Assert.Single(Cad.All<BlockReference>(db)).BlockTableRecord);
+            Assert.Equal(DocumentLockMode.NotLocked, doc.LockMode());
         }
 
         [Fact]
         public void J06c_PointCloudCallsLoadPCloudWithItsUnit()
         {
-            Cad.NewDrawing();
+            Document doc = Cad.NewDrawing();
             LSEElement cloud = Cad.Element("cloudexport", "<Process><References><FilePath>/data/scan.rcp</FilePath></References></Process><Export unit=\"centimeter\"/>");
             Assert.Contains("(PC:LoadPCloud \"/data/scan.rcp\" \"C\" \"\")", Cad.Output(() => ObleRaCommandProcessor.Insert(cloud)));
+            LSEElement windowsPath = Cad.Element("cloudexport", "<Process><References><FilePath>C:\\data\\scan.rcp</FilePath></References></Process><Export unit=\"meter\"/>");
+            Assert.Contains("(PC:LoadPCloud \"C:\\\\data\\\\scan.rcp\" \"E\" \"\")", Cad.Output(() => ObleRaCommandProcessor.Insert(windowsPath)));
+            ObleRaCommandProcessor.Delete(cloud);
+            Assert.Equal(DocumentLockMode.NotLocked, doc.LockMode());
         }
 
         [Fact]
         public void J06d_VectorizerGroupMakesLayerAndLinesWithXdataAndDeleteRemovesThem()
         {
-            Database db = Cad.NewDrawing().Database;
+            Document doc = Cad.NewDrawing();
+            Database db = doc.Database;
+            LSEElement other = Cad.Element("vectorizergroup", "<Geometry><Point3d id=\"1\">5 5 0</Point3d><Point3d id=\"2\">6 5 0</Point3d><Group><Line pref1=\"1\" pref2=\"2\"/></Group></Geometry>", name: "Other");
             LSEElement group = Cad.Element("vectorizergroup", "<Geometry><Point3d id=\"1\">0 0 0</Point3d><Point3d id=\"2\">1 0 0</Point3d><Point3d id=\"3\">1 1 0</Point3d>"
                 + "<Group><Line pref1=\"1\" pref2=\"2\"/><Line pref1=\"2\" pref2=\"3\"/></Group></Geometry>", name: "Walls");
             Cad.Output(() => ObleRaCommandProcessor.Insert(group));
+            Cad.Output(() => ObleRaCommandProcessor.Insert(other));
+            Cad.Output(() => ObleRaCommandProcessor.Insert(group));
+            Assert.Equal(DocumentLockMode.NotLocked, doc.LockMode());
             LayerTable layers = Cad.Table<LayerTable>(db, d => d.LayerTableId);
             Assert.True(layers.Has("Walls"));
-            Line[] lines = Cad.All<Line>(db).ToArray();
-            Assert.Equal(2, lines.Length);
+            Line[] lines = Cad.All<Line>(db).Where(l => l.Layer != "Other").ToArray();
+            Assert.Equal(4, lines.Length);
             Assert.All(lines, l => Assert.Equal("Walls", l.Layer));
             Assert.Equal(new object[] { "Vectorizer", group.uuid }, lines[0].XData.Select(v => v.Value));
             Assert.Equal(new Point3d(1000, 1000, 0), lines[1].EndPoint);
             Cad.Output(() => ObleRaCommandProcessor.Delete(group));
             Assert.False(layers.Has("Walls"));
-            Assert.Empty(Cad.All<Line>(db));
+            Assert.Equal("Other", Assert.Single(Cad.All<Line>(db)).Layer);
+            Assert.Equal(DocumentLockMode.NotLocked, doc.LockMode());
         }
 
         [Fact]
@@ -163,9 +192,13 @@ namespace ELNERIO.Tests
             string image = Cad.Write("merge.png", "png");
             LSEElement merger = Cad.Element("merger", "<Process><References><FilePath>" + image + "</FilePath></References></Process>"
                 + "<Geometry><Shape><Point3d u=\"0.5\" v=\"0\"/><Point3d u=\"2\" v=\"0\"/><Point3d u=\"2\" v=\"1\"/><Point3d u=\"0.5\" v=\"1\"/></Shape></Geometry>");
+            LSEElement second = Cad.Element("merger", "<Process><References><FilePath>" + image + "</FilePath></References></Process>"
+                + "<Geometry><Shape><Point3d u=\"3\" v=\"0\"/><Point3d u=\"4\" v=\"0\"/><Point3d u=\"4\" v=\"1\"/><Point3d u=\"3\" v=\"1\"/></Shape></Geometry>");
             Cad.Output(() => ObleRaCommandProcessor.Insert(merger));
             CoordinateSystem3d placed = Assert.Single(Cad.All<RasterImage>(db)).Orientation;
             Assert.Equal(new object[] { new Point3d(500, 0, 0), new Vector3d(1500, 0, 0), new Vector3d(0, 1000, 0) }, new object[] { placed.Origin, placed.Xaxis, placed.Yaxis });
+            Cad.Output(() => ObleRaCommandProcessor.Insert(second));
+            Assert.Equal(new Point3d(3000, 0, 0), Cad.All<RasterImage>(db)[1].Orientation.Origin);
             Cad.Output(() => ObleRaCommandProcessor.Delete(merger));
             Assert.Empty(Cad.All<RasterImage>(db));
         }
@@ -254,9 +287,10 @@ namespace ELNERIO.Tests
         [Fact]
         public void J12_PickBecomesAMarker()
         {
-            Database db = Cad.NewDrawing().Database;
+            Document doc = Cad.NewDrawing();
             Cad.Dialogs(() => Cad.Run(new CreateMarker()), f => Cad.Pick("1 2 3"));
-            Assert.Equal(new Point3d(1000, 2000, 3000), Assert.Single(Cad.All<DBPoint>(db)).Position);
+            Assert.Equal(new Point3d(1000, 2000, 3000), Assert.Single(Cad.All<DBPoint>(doc.Database)).Position);
+            Assert.Equal(DocumentLockMode.NotLocked, doc.LockMode());
         }
 
         [Fact]

@@ -95,13 +95,20 @@ namespace ELNERIO.Tests
             string output = null;
             try
             {
-                Cad.Connected(() => output = Typed("0 0 0", "1.5 2.25 3"));
+                Cad.Connected(() =>
+                {
+                    BCADCommandUtil.SendCommand("BOX ");
+                    output = Typed("0 0 0", "1.5 2.25 3", "1 1 1", "2.5 2.5 2.5");
+                    BCADCommandUtil.SendCommand("\n");
+                    output += Typed("0 0 0", "1.5 2.25 3");
+                });
             }
             finally
             {
                 Thread.CurrentThread.CurrentCulture = culture;
             }
             Assert.Contains("1.5,2.25,3 ", output);
+            Assert.Contains("1.5,2.25 1,1 2.5 ", output);
         }
 
         [Fact]
@@ -113,8 +120,13 @@ namespace ELNERIO.Tests
             {
                 BCADCommandUtil.SendCommand("BOX ");
                 output = Typed("0 0 0", "1 2 3", "4 5 6", "7 8 9");
+                BCADCommandUtil.SendCommand("\nBOX ");
+                Typed("0 0 0", "1 1 1");
+                BCADCommandUtil.SendCommand("\nBOX ");
+                output += Typed("0 0 0", "2 2 2", "3 3 3", "4 4 4");
             });
             Assert.Contains("1000,2000 4000,5000 9000 ", output);
+            Assert.Contains("2000,2000 3000,3000 4000 ", output);
         }
 
         [Fact]

@@ -29,7 +29,7 @@ namespace TELRINEX.Common.Clss
         public static void PlaySound(string file)
         {
             SettingInfo info = TELRINEXSettings.ReadSettings();
-            if (info == null || !info.PlaySound)
+            if (info != null && !info.PlaySound)
                 return;
             try
             {

@@ -137,7 +137,7 @@ namespace ELNERIO
                         continue;
                     RibbonButton btnLispCommands_oblera = new RibbonButton
                     {
-                        Text = item.Contains("PC_") ? item.Remove(0,3) : item,
+                        Text = item.StartsWith("PC_") ? item.Remove(0,3) : item,
                         ToolTip = item,
                         Id = item,
                         CommandParameter = item,

@@ -53,12 +53,12 @@ namespace ELNERIO.Clss
                             {
                                 ri.UpgradeOpen();
                                 ri.Erase();
-                                break;
                             }
                         }
 
                         //erase imagedef
-                        imgList.UpgradeOpen();
+                        if (!imgList.IsWriteEnabled)
+                            imgList.UpgradeOpen();
                         imgList.Remove(imgDefId);
                         RasterImageDef imgDef = tr.GetObject(imgDefId, OpenMode.ForWrite) as RasterImageDef;
                         imgDef.Erase();

@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.Linq;
 using Autodesk.AutoCAD.Geometry;
 
@@ -43,6 +44,7 @@ namespace ELNERIO.Command
         {
             if (_CONNECTED) {
                 InterfaceListener.OnPointPicked -= InterfaceListener_OnPointPicked;
+                Autodesk.AutoCAD.ApplicationServices.Core.Application.DocumentManager.MdiActiveDocument.CommandWillStart -= Document_CommandWillStart;
                 _CONNECTED = false;
                 ELNERIO.Clss.BCADCommandUtil.WriteMessage("\r\nOblera Disconnected\r\n");
                 Buttons.SetConnectStatus(_CONNECTED);
@@ -55,6 +57,8 @@ namespace ELNERIO.Command
             {
                 InterfaceListener.OnPointPicked -= InterfaceListener_OnPointPicked;
                 InterfaceListener.OnPointPicked += InterfaceListener_OnPointPicked;
+                Autodesk.AutoCAD.ApplicationServices.Core.Application.DocumentManager.MdiActiveDocument.CommandWillStart -= Document_CommandWillStart;
+                Autodesk.AutoCAD.ApplicationServices.Core.Application.DocumentManager.MdiActiveDocument.CommandWillStart += Document_CommandWillStart;
 
                 _CONNECTED = true;
                 ELNERIO.Clss.BCADCommandUtil.WriteMessage("\r\nOblera Connected\r\n");
@@ -339,7 +343,7 @@ namespace ELNERIO.Command
                 switch (EVENTNAME)
                 {
                     case "-MTEXT":
-                        ELNERIO.Clss.BCADCommandUtil.SendCommand((Math.Round(vPoint.Z, 4)).ToString() + "\n ");
+                        ELNERIO.Clss.BCADCommandUtil.SendCommand((Math.Round(vPoint.Z, 4)).ToString(CultureInfo.InvariantCulture) + "\n ");
                         skipFunction = true;
                         break;
                     case "BOX":
@@ -358,23 +362,29 @@ namespace ELNERIO.Command
         }
 
         static uint count = 0;
+        private static void Document_CommandWillStart(object sender, Autodesk.AutoCAD.ApplicationServices.CommandEventArgs e)
+        {
+            if (e.GlobalCommandName == "BOX")
+                count = 0;
+        }
+
         private static void BoxFunction(Vector3d vPoint)
         {
             count++;
 
             if (count == 1)
             {
-                ELNERIO.Clss.BCADCommandUtil.SendCommand(vPoint.X.ToString() + "," + vPoint.Y.ToString() + " ");
+                ELNERIO.Clss.BCADCommandUtil.SendCommand(vPoint.X.ToString(CultureInfo.InvariantCulture) + "," + vPoint.Y.ToString(CultureInfo.InvariantCulture) + " ");
                 return;
             }
 
             if (count == 2)
             {
-                ELNERIO.Clss.BCADCommandUtil.SendCommand(vPoint.X.ToString() + "," + vPoint.Y.ToString() + " ");
+                ELNERIO.Clss.BCADCommandUtil.SendCommand(vPoint.X.ToString(CultureInfo.InvariantCulture) + "," + vPoint.Y.ToString(CultureInfo.InvariantCulture) + " ");
                 return;
             }
 
-            ELNERIO.Clss.BCADCommandUtil.SendCommand(vPoint.Z.ToString() + " ");
+            ELNERIO.Clss.BCADCommandUtil.SendCommand(vPoint.Z.ToString(CultureInfo.InvariantCulture) + " ");
             count = 0;
         }
         

@@ -69,6 +69,7 @@ namespace ELNERIO.Clss
 			DocumentCollection acDocMgr = Application.DocumentManager;
 			Document doc = acDocMgr.MdiActiveDocument;
 			Database database = doc.Database;
+			using (doc.LockDocument())
 			using (Transaction transaction = database.TransactionManager.StartTransaction())
 			{
 				if (entity.XData != null)
@@ -82,7 +83,6 @@ namespace ELNERIO.Clss
 					}
 				}
 				var blockTable = transaction.GetObject(database.BlockTableId, OpenMode.ForRead) as BlockTable;
-				doc.LockDocument();
 				var modelspace = transaction.GetObject(blockTable[BlockTableRecord.ModelSpace], OpenMode.ForWrite) as BlockTableRecord;
 				objID = modelspace.AppendEntity(entity);
 				transaction.AddNewlyCreatedDBObject(entity, true);

@@ -47,16 +47,24 @@ namespace ELNERIO.Clss._4CAD
 							rasterDictId = RasterImageDef.CreateImageDictionary(db);
 						}
 						var rasterDict = tr.GetObject(rasterDictId, OpenMode.ForRead) as DBDictionary;
-						if (rasterDict.Contains(fileName)) return; //if raster image already exists, I assume we are doing an ADD, not a REPLACE. no need to importing RasterImageDef
-
-						var rimgdef = new RasterImageDef
-						{ SourceFileName = path };
-						rasterDict.UpgradeOpen();
-						var rimgdefid = rasterDict.SetAt(fileName, rimgdef);
-						rimgdef.Load();
-						tr.AddNewlyCreatedDBObject(rimgdef, true);
-						raster = rimgdef;
-						CreateRasterImageDef = true;
+						ObjectId rimgdefid;
+						RasterImageDef rimgdef;
+						if (rasterDict.Contains(fileName)) //if raster image already exists, I assume we are doing an ADD, not a REPLACE. no need to importing RasterImageDef
+						{
+							rimgdefid = rasterDict.GetAt(fileName);
+							rimgdef = tr.GetObject(rimgdefid, OpenMode.ForWrite) as RasterImageDef;
+						}
+						else
+						{
+							rimgdef = new RasterImageDef
+							{ SourceFileName = path };
+							rasterDict.UpgradeOpen();
+							rimgdefid = rasterDict.SetAt(fileName, rimgdef);
+							rimgdef.Load();
+							tr.AddNewlyCreatedDBObject(rimgdef, true);
+							raster = rimgdef;
+							CreateRasterImageDef = true;
+						}
 						// Open the Block table for read
 						var blockTable = tr.GetObject(db.BlockTableId, OpenMode.ForRead) as BlockTable;
 						var space = tr.GetObject(blockTable[BlockTableRecord.ModelSpace], OpenMode.ForWrite) as BlockTableRecord;

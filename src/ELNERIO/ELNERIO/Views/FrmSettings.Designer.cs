@@ -84,10 +84,6 @@ namespace ELNERIO.Views
             {
                 txtRALVOROPath.Text = dlgChooseRALVOROPath.FileName;                
             }
-            else
-            {
-                txtRALVOROPath.Text = string.Empty;              
-            }
         }
 
         private void FrmSettings_FormClosing(object sender, System.Windows.Forms.FormClosingEventArgs e)

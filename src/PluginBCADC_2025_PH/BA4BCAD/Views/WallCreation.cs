@@ -155,7 +155,7 @@ namespace ELNERIO.Views
 
         private void Database_ObjectAppended(object sender, ObjectEventArgs e)
         {
-            this.database.ObjectAppended -= new ObjectEventHandler(this.Database_ObjectAppended);
+            ((Database)sender).ObjectAppended -= new ObjectEventHandler(this.Database_ObjectAppended);
         }
 
         private void WndWallCreation_FormClosing(object sender, FormClosingEventArgs e)
@@ -186,6 +186,10 @@ namespace ELNERIO.Views
             if (disposing && components != null)
             {
                 components.Dispose();
+            }
+            if (disposing)
+            {
+                pbPreview.Image?.Dispose();
             }
             base.Dispose(disposing);
         }

@@ -14,13 +14,14 @@ namespace ELNERIO.Clss._4CAD
             using (Transaction tr = db.TransactionManager.StartTransaction())
             {
                 UcsTable ucsTable = tr.GetObject(db.UcsTableId, OpenMode.ForRead) as UcsTable;
-                UcsTableRecord ucs = new UcsTableRecord { Name = name };
+                UcsTableRecord ucs;
                 if (ucsTable.Has(name))
                 {
                     ucs = tr.GetObject(ucsTable[name], OpenMode.ForWrite) as UcsTableRecord;
                 }
                 else
                 {
+                    ucs = new UcsTableRecord { Name = name };
                     ucsTable.UpgradeOpen();
                     ucsTable.Add(ucs);
                     tr.AddNewlyCreatedDBObject(ucs, true);

@@ -60,10 +60,10 @@ namespace ELNERIO.Clss._4CAD
             var filePath = Path.GetFullPath(InterfaceListener.LSE_VERSION > (decimal)3.3 ? element.Process.References.FilePath[0].Value : element.Process.FilePath.Value);
             var dirName = Path.GetDirectoryName(filePath);
             var filename = Path.GetFileNameWithoutExtension(filePath);
+            isSection = GetType(element);
             if (TELRINEXSettings.ReadSettings()?.ImportAsDwg ?? FrmSettings.ImpAsDwg)
             {
                 Document acDoc = Application.DocumentManager.MdiActiveDocument;
-                acDoc.LockDocument();
                 Database acCurDb = acDoc.Database;
 
                 dirName = Path.Combine(dirName, filename + "_layout.dwg");
@@ -71,11 +71,11 @@ namespace ELNERIO.Clss._4CAD
                 Vector3d a1 = new Vector3d((_p1 - ctr).Length, (_p3 - ctr).Length, (_p5 - ctr).Length) * -1;
                 Vector3d a2 = new Vector3d((_p0 - ctr).Length, (_p2 - ctr).Length, (_p4 - ctr).Length);
                 Vector3d v = (a1 + a2) * 0.5;
-                XrefAttachAndInsert(acCurDb, dirName, new Point3d(v.X, v.Y, v.Z), filename);
+                using (acDoc.LockDocument())
+                    XrefAttachAndInsert(acCurDb, dirName, new Point3d(v.X, v.Y, v.Z), filename);
             }
             else
             {
-                isSection = GetType(element);
                 var db = HostApplicationServices.WorkingDatabase;
                 string ViewName = element.name + "_View";
                 bool existed = UtilsBricsCAD.IsNamedViewExists(db, ViewName);
@@ -356,7 +356,7 @@ namespace ELNERIO.Clss._4CAD
                 Document Doc = Application.DocumentManager.MdiActiveDocument;
                 var db = Doc.Database;
 
-                Doc.LockDocument();
+                using (Doc.LockDocument())
                 using (Transaction tr = db.TransactionManager.StartTransaction())
                 {
                     //Get image dictionary 
@@ -382,7 +382,8 @@ namespace ELNERIO.Clss._4CAD
                                 SourceFileName = locationPath
                             };
 
-                            imgDict.UpgradeOpen();
+                            if (!imgDict.IsWriteEnabled)
+                                imgDict.UpgradeOpen();
                             rasterDefId = imgDict.SetAt(locationName, rasterDef);
                             rasterDef.Load();
                             tr.AddNewlyCreatedDBObject(rasterDef, true);
@@ -480,8 +481,8 @@ namespace ELNERIO.Clss._4CAD
         internal static void DettachDWG(LSEElement element)
         {
             Document doc = Application.DocumentManager.MdiActiveDocument;
-            doc.LockDocument();
             Database db = doc.Database;
+            using (doc.LockDocument())
             using (Transaction trans = db.TransactionManager.StartTransaction())
             {
                 db.ResolveXrefs(true, false);

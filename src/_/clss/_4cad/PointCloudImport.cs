@@ -27,7 +27,7 @@ namespace ELNERIO.Clss._4CAD
                 var format = path.Split(new char[] { '.' }).Last();
                 if (IsPointCloudTypeSupported(format))
                 {
-                    var command = $"(PC:LoadPCloud \"{ path}\" \"{unit}\" \"\") ";
+                    var command = $"(PC:LoadPCloud \"{ path.Replace("\\", "\\\\").Replace("\"", "\\\"")}\" \"{unit}\" \"\") ";
 
                     BCADCommandUtil.SendCommand(command, "");
                     UtilsBricsCAD.BringViewForward();
@@ -79,7 +79,7 @@ namespace ELNERIO.Clss._4CAD
 
             string cloudType = "RCS, RCP";
 
-            if (!cloudType.Contains(type.ToUpper()))
+            if (!cloudType.Split(new[] { ", " }, StringSplitOptions.None).Contains(type.ToUpper()))
             {
                 BCADCommandUtil.WriteMessage("Point Cloud Type not supported: " + type);
                 BCADCommandUtil.WriteMessage("\nSupported types: " + cloudType + "\n");
@@ -92,9 +92,9 @@ namespace ELNERIO.Clss._4CAD
         internal static void Delete(LSEElement element)
         {
             Document ActiveDocument = Autodesk.AutoCAD.ApplicationServices.Core.Application.DocumentManager.MdiActiveDocument;
-            ActiveDocument.LockDocument();
             Database BoundDatabase = ActiveDocument.Database;
 
+            using (ActiveDocument.LockDocument())
             using (Transaction TrasactionManager = BoundDatabase.TransactionManager.StartTransaction())
             {
                 ObjectIdCollection RCDocidCollection = null;

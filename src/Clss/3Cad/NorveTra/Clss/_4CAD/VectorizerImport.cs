@@ -36,7 +36,7 @@ namespace ELNERIO.Clss._4CAD
 
                         var doc = Application.DocumentManager.MdiActiveDocument;
                         var db = doc.Database;
-                        doc.LockDocument();
+                        using (doc.LockDocument())
                         using (var tr = db.TransactionManager.StartTransaction())
                         {
                             UtilsBricsCAD.AddRegAppTableRecord(tr, db, "Vectorizer");
@@ -71,8 +71,8 @@ namespace ELNERIO.Clss._4CAD
         internal static void Delete(LSEElement element)
         {
             var document = Application.DocumentManager.MdiActiveDocument;
-            document.LockDocument();
-            LayerDelete(document.Database, element.name);
+            using (document.LockDocument())
+                BCADCommandUtil.WriteMessage("\n" + LayerDelete(document.Database, element.name));
         }
         internal static string LayerDelete(Database db, string layerName)
         {
@@ -135,12 +135,12 @@ namespace ELNERIO.Clss._4CAD
             {
                 Autodesk.AutoCAD.ApplicationServices.Document doc =
                 Autodesk.AutoCAD.ApplicationServices.Core.Application.DocumentManager.MdiActiveDocument;
-                doc.LockDocument();
 
                 Autodesk.AutoCAD.DatabaseServices.Database db = doc.Database;
 
                 Autodesk.AutoCAD.EditorInput.Editor ed = doc.Editor;
 
+                using (doc.LockDocument())
                 using (Autodesk.AutoCAD.DatabaseServices.Transaction trans = db.TransactionManager.StartTransaction())
                 {
                     LayerTable linetypeTable =
@@ -150,13 +150,14 @@ namespace ELNERIO.Clss._4CAD
                     if (linetypeTable.Has(layerName))
                     {
                         ed.WriteMessage("\nA layer with this name already exists.");
+                        db.Clayer = linetypeTable[layerName];
                         return;
                     }
 
                     Autodesk.AutoCAD.DatabaseServices.LayerTableRecord layer = new Autodesk.AutoCAD.DatabaseServices.LayerTableRecord
                     {
                         Name = layerName,
-                        Color = Color.FromColorIndex(ColorMethod.ByColor, _colorIndex++)
+                        Color = Color.FromColorIndex(ColorMethod.ByColor, (short)(_colorIndex++ % 256))
                     };
 
                     linetypeTable.UpgradeOpen();
