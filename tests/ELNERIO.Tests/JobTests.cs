@@ -1,5 +1,6 @@
 using System;
 using System.ComponentModel;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -366,9 +367,20 @@ namespace ELNERIO.Tests
                 pictured = Cad.Control<PictureBox>(f, "pbPreview").Image != null;
                 Cad.Pick("1 2 0");
                 Cad.Pick("3 4 5");
+                CultureInfo.DefaultThreadCurrentCulture = new CultureInfo("de-DE");
+                try
+                {
+                    Cad.Pick("1.5 2 0");
+                    Cad.Pick("3 4.25 5");
+                }
+                finally
+                {
+                    CultureInfo.DefaultThreadCurrentCulture = null;
+                }
             }));
             Assert.True(pictured);
             Assert.Contains("_POLYSOLID\nw\n5\nh\n80\n1000,2000,0\n3000,4000,0\n", output);
+            Assert.Contains("_POLYSOLID\nw\n5\nh\n80\n1500,2000,0\n3000,4250,0\n", output);
         }
 
         [Fact]

@@ -80,7 +80,7 @@ namespace ELNERIO.Views
             try
             {
                 string sError = string.Empty;
-                Point3d point = new Point3d(double.Parse(sArgs[0]), double.Parse(sArgs[1]), double.Parse(sArgs[2]));
+                Point3d point = new Point3d(double.Parse(sArgs[0], CultureInfo.InvariantCulture), double.Parse(sArgs[1], CultureInfo.InvariantCulture), double.Parse(sArgs[2], CultureInfo.InvariantCulture));
 
                 double dFactor = UnitsConverter.GetConversionFactor(UnitsValue.Meters, this.database.Insunits);
                 point = point.MultiplyBy(dFactor);
