@@ -95,7 +95,8 @@ namespace ELNERIO.Tests
 
         internal static string Send(string elements, string version = "3.4")
         {
-            File.WriteAllText(InterfaceFile, "<LSE version=\"" + version + "\">" + elements + "</LSE>");
+            using (StreamWriter writer = new StreamWriter(new FileStream(InterfaceFile, FileMode.Create, FileAccess.Write, FileShare.ReadWrite | FileShare.Delete)))
+                writer.Write("<LSE version=\"" + version + "\">" + elements + "</LSE>");
             return elements;
         }
 
