@@ -128,6 +128,7 @@ namespace ELNERIO.Clss._4CAD
                 catch (System.Exception e)
                 {
                     Log.WriteAsync("Erro to removing Point Cloud Files at XREFs panel. + " + e);
+                    return;
                 }
                 finally
                 {
