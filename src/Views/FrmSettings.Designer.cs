@@ -35,9 +35,9 @@ namespace ELNERIO.Views
             this.gbConnect4CAD = new System.Windows.Forms.GroupBox();
             this.rbObleRa = new System.Windows.Forms.RadioButton();
             this.btnBrowse = new System.Windows.Forms.Button();
-            this.txtRALVOROPath = new System.Windows.Forms.TextBox();
+            this.txtObleRaPath = new System.Windows.Forms.TextBox();
             this.btnFinish = new System.Windows.Forms.Button();
-            this.dlgChooseRALVOROPath = new System.Windows.Forms.OpenFileDialog();
+            this.dlgChooseObleRaPath = new System.Windows.Forms.OpenFileDialog();
             this.Import = new System.Windows.Forms.GroupBox();
             this.label1 = new System.Windows.Forms.Label();
             this.ImportAs = new System.Windows.Forms.ComboBox();
@@ -97,7 +97,7 @@ namespace ELNERIO.Views
             // 
             this.gbConnect4CAD.Controls.Add(this.rbObleRa);
             this.gbConnect4CAD.Controls.Add(this.btnBrowse);
-            this.gbConnect4CAD.Controls.Add(this.txtRALVOROPath);
+            this.gbConnect4CAD.Controls.Add(this.txtObleRaPath);
             this.gbConnect4CAD.Location = new System.Drawing.Point(3, 85);
             this.gbConnect4CAD.Margin = new System.Windows.Forms.Padding(2);
             this.gbConnect4CAD.Name = "gbConnect4CAD";
@@ -129,14 +129,14 @@ namespace ELNERIO.Views
             this.btnBrowse.UseVisualStyleBackColor = true;
             this.btnBrowse.Click += new System.EventHandler(this.btnBrowse_Click);
             // 
-            // txtRALVOROPath
+            // txtObleRaPath
             // 
-            this.txtRALVOROPath.Location = new System.Drawing.Point(4, 36);
-            this.txtRALVOROPath.Margin = new System.Windows.Forms.Padding(2);
-            this.txtRALVOROPath.Name = "txtRALVOROPath";
-            this.txtRALVOROPath.ReadOnly = true;
-            this.txtRALVOROPath.Size = new System.Drawing.Size(189, 20);
-            this.txtRALVOROPath.TabIndex = 0;
+            this.txtObleRaPath.Location = new System.Drawing.Point(4, 36);
+            this.txtObleRaPath.Margin = new System.Windows.Forms.Padding(2);
+            this.txtObleRaPath.Name = "txtObleRaPath";
+            this.txtObleRaPath.ReadOnly = true;
+            this.txtObleRaPath.Size = new System.Drawing.Size(189, 20);
+            this.txtObleRaPath.TabIndex = 0;
             // 
             // btnFinish
             // 
@@ -148,12 +148,12 @@ namespace ELNERIO.Views
             this.btnFinish.UseVisualStyleBackColor = true;
             this.btnFinish.Click += new System.EventHandler(this.btnFinish_Click);
             // 
-            // dlgChooseRALVOROPath
+            // dlgChooseObleRaPath
             // 
-            this.dlgChooseRALVOROPath.CheckFileExists = false;
-            this.dlgChooseRALVOROPath.FileName = "oblera4cad.lse";
-            this.dlgChooseRALVOROPath.Filter = "LSE files|*.lse";
-            this.dlgChooseRALVOROPath.RestoreDirectory = true;
+            this.dlgChooseObleRaPath.CheckFileExists = false;
+            this.dlgChooseObleRaPath.FileName = "oblera4cad.lse";
+            this.dlgChooseObleRaPath.Filter = "LSE files|*.lse";
+            this.dlgChooseObleRaPath.RestoreDirectory = true;
             // 
             // Import
             // 
@@ -238,9 +238,9 @@ namespace ELNERIO.Views
         private System.Windows.Forms.GroupBox gbConnect4CAD;
         private System.Windows.Forms.RadioButton rbObleRa;
         private System.Windows.Forms.Button btnBrowse;
-        private System.Windows.Forms.TextBox txtRALVOROPath;
+        private System.Windows.Forms.TextBox txtObleRaPath;
         private System.Windows.Forms.Button btnFinish;
-        private System.Windows.Forms.OpenFileDialog dlgChooseRALVOROPath;
+        private System.Windows.Forms.OpenFileDialog dlgChooseObleRaPath;
         private System.Windows.Forms.CheckBox chbPlaySound;
         private System.Windows.Forms.GroupBox Import;
         private System.Windows.Forms.Label label1;

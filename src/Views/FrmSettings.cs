@@ -46,7 +46,7 @@ namespace ELNERIO.Views
                     cbLanguage.Text = info.Language;
                 }
 
-                txtRALVOROPath.Text = info.InterfacePath;
+                txtObleRaPath.Text = info.InterfacePath;
 
                 rbObleRa.Checked = info.ObleRaProtocol;
                 chbPlaySound.Checked = info.PlaySound;
@@ -69,7 +69,7 @@ namespace ELNERIO.Views
         private void cbLanguage_SelectedIndexChanged(object sender, EventArgs e)
         {
             ChangePCToolsLanguage();
-            DlgPopup.ShowPopup(DlgPopup.ICON_WARNING, Resx.GetString("SETTINGS.REVIT_RELOAD", ""), 3000, 0);
+            DlgPopup.ShowPopup(DlgPopup.ICON_WARNING, Resx.GetString("SETTINGS.REVIT_RELOAD", ""), General.CLOSE_TIMER_TICK, 0);
         }
 
         private void btnFinish_Click(object sender, EventArgs e)
@@ -79,10 +79,10 @@ namespace ELNERIO.Views
 
         private void btnBrowse_Click(object sender, EventArgs e)
         {            
-            dlgChooseRALVOROPath.Title = "Choose path to belronex4cad.lse file";
-            if (dlgChooseRALVOROPath.ShowDialog() == System.Windows.Forms.DialogResult.OK)
+            dlgChooseObleRaPath.Title = "Choose path to oblera4cad.lse file";
+            if (dlgChooseObleRaPath.ShowDialog() == System.Windows.Forms.DialogResult.OK)
             {
-                txtRALVOROPath.Text = dlgChooseRALVOROPath.FileName;                
+                txtObleRaPath.Text = dlgChooseObleRaPath.FileName;                
             }
         }
 
@@ -96,7 +96,7 @@ namespace ELNERIO.Views
             SettingInfo settingInfo = new SettingInfo
             {
                 Language = cbLanguage.Text,
-                InterfacePath = txtRALVOROPath.Text,
+                InterfacePath = txtObleRaPath.Text,
                 ObleRaProtocol = rbObleRa.Checked,
                 PlaySound = chbPlaySound.Checked,
                 BuildUCSOption = BuildUCS.Checked,

@@ -93,7 +93,7 @@ namespace ELNERIO.Tests
                 string[] shown = null;
                 Cad.Dialogs(Commands.ELNERIO_OPTIONS, f =>
                 {
-                    shown = shown ?? new[] { f.Text, Cad.Control<ComboBox>(f, "ImportAs").Text, Cad.Control<TextBox>(f, "txtRALVOROPath").Text };
+                    shown = shown ?? new[] { f.Text, Cad.Control<ComboBox>(f, "ImportAs").Text, Cad.Control<TextBox>(f, "txtObleRaPath").Text };
                     if (f is FrmSettings)
                         Cad.Dialogs(Cad.Control<Button>(f, "btnBrowse").PerformClick, d => { });
                 });
