@@ -28,7 +28,7 @@ namespace ELNERIO.Command
                 pm = frm.GetSelectedMode();
             }
 
-            Plane planeFizik = null;
+            Plane facePlane = null;
 
             //if planeSelectionMode is set to zero then pick a plane
             if (pm == FrmBasePlaneSelection.PlaneMode.ByFace)
@@ -38,13 +38,13 @@ namespace ELNERIO.Command
                 if (ent == null)
                     return;
 
-                planeFizik = ent.GetPlane();
+                facePlane = ent.GetPlane();
             }
 
 
             using (ModelLinesCreation frm = new ModelLinesCreation())
             {
-                frm.plane = planeFizik;
+                frm.plane = facePlane;
                 frm.PlaneMode = pm;
                 Autodesk.AutoCAD.ApplicationServices.Application.ShowModalDialog(frm);
             }

@@ -95,7 +95,7 @@ namespace ELNERIO.Clss._4CAD
             Database BoundDatabase = ActiveDocument.Database;
 
             using (ActiveDocument.LockDocument())
-            using (Transaction TrasactionManager = BoundDatabase.TransactionManager.StartTransaction())
+            using (Transaction transaction = BoundDatabase.TransactionManager.StartTransaction())
             {
                 ObjectIdCollection RCDocidCollection = null;
                 DBDictionary BoundNameObjectsDictionary;
@@ -103,11 +103,11 @@ namespace ELNERIO.Clss._4CAD
                 try
                 {
                     RCDocidCollection = new ObjectIdCollection();
-                    BoundNameObjectsDictionary = TrasactionManager.GetObject(BoundDatabase.NamedObjectsDictionaryId, OpenMode.ForRead) as DBDictionary;
+                    BoundNameObjectsDictionary = transaction.GetObject(BoundDatabase.NamedObjectsDictionaryId, OpenMode.ForRead) as DBDictionary;
 
                     if (BoundNameObjectsDictionary.Contains("ACAD_POINTCLOUD_EX_DICT"))
                     {
-                        foreach (DBDictionaryEntry RCFiles in (DBDictionary)TrasactionManager.GetObject(BoundNameObjectsDictionary.GetAt("ACAD_POINTCLOUD_EX_DICT"), OpenMode.ForRead))
+                        foreach (DBDictionaryEntry RCFiles in (DBDictionary)transaction.GetObject(BoundNameObjectsDictionary.GetAt("ACAD_POINTCLOUD_EX_DICT"), OpenMode.ForRead))
                         {
                             RCDocidCollection.Add(RCFiles.Value);
                         }
@@ -116,7 +116,7 @@ namespace ELNERIO.Clss._4CAD
                         {
                             foreach (ObjectId RCFile in RCDocidCollection)
                             {
-                                DBObject BoundEntity = TrasactionManager.GetObject(RCFile, OpenMode.ForWrite);
+                                DBObject BoundEntity = transaction.GetObject(RCFile, OpenMode.ForWrite);
                                 BoundEntity.Erase();
                             }
 
@@ -139,7 +139,7 @@ namespace ELNERIO.Clss._4CAD
                 }
 
                 //commit the modification
-                TrasactionManager.Commit();
+                transaction.Commit();
             }
         }
     }

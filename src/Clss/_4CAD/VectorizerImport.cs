@@ -83,19 +83,19 @@ namespace ELNERIO.Clss._4CAD
 
             using (Autodesk.AutoCAD.DatabaseServices.Transaction trans = db.TransactionManager.StartTransaction())
             {
-                LayerTable linetypeTable =
+                LayerTable layerTable =
                 (LayerTable)trans.GetObject(db.LayerTableId, Autodesk.AutoCAD.DatabaseServices.OpenMode.ForRead);
 
-                if (!linetypeTable.Has(layerName))
+                if (!layerTable.Has(layerName))
                 {
                     return "Layer '" + layerName + "' not found.";
                 }
 
-                db.Clayer = linetypeTable["0"];
+                db.Clayer = layerTable["0"];
 
                 try
                 {
-                    Autodesk.AutoCAD.DatabaseServices.ObjectId layerId = linetypeTable[layerName];
+                    Autodesk.AutoCAD.DatabaseServices.ObjectId layerId = layerTable[layerName];
 
                     if (db.Clayer == layerId)
                     {
@@ -143,14 +143,14 @@ namespace ELNERIO.Clss._4CAD
                 using (doc.LockDocument())
                 using (Autodesk.AutoCAD.DatabaseServices.Transaction trans = db.TransactionManager.StartTransaction())
                 {
-                    LayerTable linetypeTable =
+                    LayerTable layerTable =
                         (LayerTable)trans.GetObject(db.LayerTableId, Autodesk.AutoCAD.DatabaseServices.OpenMode.ForRead);
 
                     var layerName = element.name;
-                    if (linetypeTable.Has(layerName))
+                    if (layerTable.Has(layerName))
                     {
                         ed.WriteMessage("\nA layer with this name already exists.");
-                        db.Clayer = linetypeTable[layerName];
+                        db.Clayer = layerTable[layerName];
                         return;
                     }
 
@@ -160,8 +160,8 @@ namespace ELNERIO.Clss._4CAD
                         Color = Color.FromColorIndex(ColorMethod.ByColor, (short)(_colorIndex++ % 256))
                     };
 
-                    linetypeTable.UpgradeOpen();
-                    Autodesk.AutoCAD.DatabaseServices.ObjectId layerID = linetypeTable.Add(layer);
+                    layerTable.UpgradeOpen();
+                    Autodesk.AutoCAD.DatabaseServices.ObjectId layerID = layerTable.Add(layer);
 
                     trans.AddNewlyCreatedDBObject(layer, true);
 
