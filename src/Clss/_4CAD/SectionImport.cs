@@ -16,7 +16,7 @@ namespace ELNERIO.Clss._4CAD
     {
         static bool isSection;
 
-        static bool GetType(LSEElement element)
+        static bool IsSection(LSEElement element)
         {
             var points = element.Geometry.Controls?.Point3d ?? new[] { element.Geometry.PX, element.Geometry.NX, element.Geometry.PY, element.Geometry.NY };
             var p0 = points[0].Value.Split(' ')[2];
@@ -32,7 +32,7 @@ namespace ELNERIO.Clss._4CAD
         internal static void Import(LSEElement element)
         {
             string px, nx, py, ny, pz, nz;
-            if (InterfaceListener.LSE_VERSION > (decimal)3.3)
+            if (InterfaceListener.LSE_VERSION > 3.3M)
             {
                 px = element.Geometry.Controls.Point3d[0].Value;
                 nx = element.Geometry.Controls.Point3d[1].Value;
@@ -57,10 +57,10 @@ namespace ELNERIO.Clss._4CAD
             var _p3 = PointUtil.StringToXYZPoint(ny, true);
             var _p4 = PointUtil.StringToXYZPoint(pz, true);
             var _p5 = PointUtil.StringToXYZPoint(nz, true);
-            var filePath = Path.GetFullPath(InterfaceListener.LSE_VERSION > (decimal)3.3 ? element.Process.References.FilePath[0].Value : element.Process.FilePath.Value);
+            var filePath = Path.GetFullPath(InterfaceListener.LSE_VERSION > 3.3M ? element.Process.References.FilePath[0].Value : element.Process.FilePath.Value);
             var dirName = Path.GetDirectoryName(filePath);
             var filename = Path.GetFileNameWithoutExtension(filePath);
-            isSection = GetType(element);
+            isSection = IsSection(element);
             if (TELRINEXSettings.ReadSettings()?.ImportAsDwg ?? FrmSettings.ImpAsDwg)
             {
                 Document acDoc = Application.DocumentManager.MdiActiveDocument;
@@ -146,7 +146,7 @@ namespace ELNERIO.Clss._4CAD
 
         static void UCSforSection(LSEElement element, string filename)
         {
-            var locationFilePath = Path.GetFullPath(InterfaceListener.LSE_VERSION > (decimal)3.3 ? element.Process.References.FilePath[0].Value : element.Process.FilePath.Value);
+            var locationFilePath = Path.GetFullPath(InterfaceListener.LSE_VERSION > 3.3M ? element.Process.References.FilePath[0].Value : element.Process.FilePath.Value);
             if (!File.Exists(locationFilePath))
             {
                 PW.MessageBox.Show(locationFilePath + " does not exist.");
@@ -155,7 +155,7 @@ namespace ELNERIO.Clss._4CAD
             try
             {
                 LSE locationFormat = Serializer.Deserialize<LSE>(File.ReadAllText(locationFilePath));
-                LSELayerTile[] locations = InterfaceListener.LSE_VERSION > (decimal)3.3 ? locationFormat.Sheets.Sheet[0].Tile : locationFormat.Layer[0].Tile;
+                LSELayerTile[] locations = InterfaceListener.LSE_VERSION > 3.3M ? locationFormat.Sheets.Sheet[0].Tile : locationFormat.Layer[0].Tile;
                 double xMin = double.MaxValue;
                 double yMin = double.MaxValue;
                 double xMax = double.MinValue;
@@ -245,7 +245,7 @@ namespace ELNERIO.Clss._4CAD
 
         static void UCSforLayout(LSEElement element, string filename)
         {
-            var locationFilePath = Path.GetFullPath(InterfaceListener.LSE_VERSION > (decimal)3.3 ? element.Process.References.FilePath[0].Value : element.Process.FilePath.Value);
+            var locationFilePath = Path.GetFullPath(InterfaceListener.LSE_VERSION > 3.3M ? element.Process.References.FilePath[0].Value : element.Process.FilePath.Value);
             if (!File.Exists(locationFilePath))
             {
                 PW.MessageBox.Show(locationFilePath + " does not exist.");
@@ -254,7 +254,7 @@ namespace ELNERIO.Clss._4CAD
             try
             {
                 LSE locationFormat = Serializer.Deserialize<LSE>(File.ReadAllText(locationFilePath));
-                LSELayerTile[] locations = InterfaceListener.LSE_VERSION > (decimal)3.3 ? locationFormat.Sheets.Sheet[0].Tile : locationFormat.Layer[0].Tile;
+                LSELayerTile[] locations = InterfaceListener.LSE_VERSION > 3.3M ? locationFormat.Sheets.Sheet[0].Tile : locationFormat.Layer[0].Tile;
                 Vector3d lb = PointUtil.StringToXYZPoint(locations.First().CornerLeftBottom, true);
                 Vector3d ml = PointUtil.StringToXYZPoint(locations.First().CornerLeftUpper, true);
                 Vector3d lr = PointUtil.StringToXYZPoint(locations.First().CornerRightBottom, true);
@@ -339,7 +339,7 @@ namespace ELNERIO.Clss._4CAD
 
         internal static void InsertImages(LSEElement element)
         {
-            var locationFilePath = Path.GetFullPath(InterfaceListener.LSE_VERSION > (decimal)3.3 ? element.Process.References.FilePath[0].Value : element.Process.FilePath.Value);
+            var locationFilePath = Path.GetFullPath(InterfaceListener.LSE_VERSION > 3.3M ? element.Process.References.FilePath[0].Value : element.Process.FilePath.Value);
             if (!File.Exists(locationFilePath))
             {
                 PW.MessageBox.Show(locationFilePath + " does not exist.");
@@ -364,7 +364,7 @@ namespace ELNERIO.Clss._4CAD
                     if (imgDictId == ObjectId.Null)
                         imgDictId = RasterImageDef.CreateImageDictionary(db);
 
-                    foreach (LSELayerTile locationInfo in InterfaceListener.LSE_VERSION > (decimal)3.3 ? locationFormat.Sheets.Sheet[0].Tile : locationFormat.Layer[0].Tile)
+                    foreach (LSELayerTile locationInfo in InterfaceListener.LSE_VERSION > 3.3M ? locationFormat.Sheets.Sheet[0].Tile : locationFormat.Layer[0].Tile)
                     {
                         var locationName = Path.GetFileName(locationInfo.FilePath);
                         var locationPath = Path.GetFullPath(Path.Combine(locationsDir, locationInfo.FilePath));
@@ -438,7 +438,7 @@ namespace ELNERIO.Clss._4CAD
         internal static void Delete(LSEElement element)
         {
             DettachDWG(element);
-            var locationFilePath = Path.GetFullPath(InterfaceListener.LSE_VERSION > (decimal)3.3 ? element.Process.References.FilePath[0].Value : element.Process.FilePath.Value);
+            var locationFilePath = Path.GetFullPath(InterfaceListener.LSE_VERSION > 3.3M ? element.Process.References.FilePath[0].Value : element.Process.FilePath.Value);
             if (!File.Exists(locationFilePath))
             {
                 PW.MessageBox.Show(locationFilePath + " does not exist.");
@@ -447,7 +447,7 @@ namespace ELNERIO.Clss._4CAD
             try
             {
                 LSE locationFormat = Serializer.Deserialize<LSE>(File.ReadAllText(locationFilePath));
-                var names = from t in InterfaceListener.LSE_VERSION > (decimal)3.3 ? locationFormat.Sheets.Sheet[0].Tile : locationFormat.Layer[0].Tile
+                var names = from t in InterfaceListener.LSE_VERSION > 3.3M ? locationFormat.Sheets.Sheet[0].Tile : locationFormat.Layer[0].Tile
                             select t.FilePath;
                 ImageUtil.Delete(names);
                 DeleteView(element.name);
@@ -495,7 +495,7 @@ namespace ELNERIO.Clss._4CAD
                         if (node.XrefStatus == XrefStatus.Resolved)
                         {
                             BlockTableRecord blockRecord = trans.GetObject(node.BlockTableRecordId, OpenMode.ForRead) as BlockTableRecord;
-                            string name = Path.GetFileNameWithoutExtension(InterfaceListener.LSE_VERSION > (decimal)3.3 ? element.Process.References.FilePath[0].Value : element.Process.FilePath.Value) + "_layout";
+                            string name = Path.GetFileNameWithoutExtension(InterfaceListener.LSE_VERSION > 3.3M ? element.Process.References.FilePath[0].Value : element.Process.FilePath.Value) + "_layout";
                             if (Path.GetFileNameWithoutExtension(node.Database.Filename) == name)
                             {
                                 ObjectId blockRecordId = blockRecord.ObjectId;
