@@ -72,7 +72,7 @@ namespace ELNERIO.Clss
         public static ObjectId[] GetAllImages()
         {
             Editor ed = Application.DocumentManager.MdiActiveDocument.Editor;
-            SelectionFilter f = new SelectionFilter(new TypedValue[] { new TypedValue(0, "IMAGE") });
+            SelectionFilter f = new SelectionFilter(new TypedValue[] { new TypedValue((int)DxfCode.Start, "IMAGE") });
             PromptSelectionResult sr = ed.SelectAll(f);
 
             ObjectId[] ret = new ObjectId[] { };

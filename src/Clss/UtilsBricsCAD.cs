@@ -44,7 +44,7 @@ namespace ELNERIO.Clss
 			{
 				foreach (TypedValue typedValue in entity.XData)
 				{
-					if (typedValue.TypeCode == 1001)
+					if (typedValue.TypeCode == (short)DxfCode.ExtendedDataRegAppName)
 					{
 						AddRegAppTableRecord(transaction, database, typedValue.Value.ToString());
 					}
@@ -76,7 +76,7 @@ namespace ELNERIO.Clss
 				{
 					foreach (TypedValue typedValue in entity.XData)
 					{
-						if (typedValue.TypeCode == 1001)
+						if (typedValue.TypeCode == (short)DxfCode.ExtendedDataRegAppName)
 						{
 							AddRegAppTableRecord(transaction, database, typedValue.Value.ToString());
 						}
@@ -298,7 +298,7 @@ namespace ELNERIO.Clss
 									new[] { solidOfSelection.ObjectId }, subEntId);
 
 						var face
-							= (Entity)solidOfSelection.GetSubentity(solidFacePath);
+							= solidOfSelection.GetSubentity(solidFacePath);
 
 						tr.Commit();
 						return face;

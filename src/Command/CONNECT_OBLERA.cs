@@ -338,7 +338,7 @@ namespace ELNERIO.Command
             bool skipFunction = false;
             try
             {
-                String EVENTNAME = ((string)Autodesk.AutoCAD.ApplicationServices.Core.Application.GetSystemVariable("CMDNAMES")).ToString();
+                String EVENTNAME = Autodesk.AutoCAD.ApplicationServices.Core.Application.GetSystemVariable("CMDNAMES").ToString();
 
                 switch (EVENTNAME)
                 {

@@ -58,8 +58,8 @@ namespace ELNERIO.Views
 
             UtilsBricsCAD.CreateMarker(lstPoints);
 
-            _ = LineUtil.CreateLine(point, point2, null).IsNull;
-            _ = LineUtil.CreateLine(point2, point3, null).IsNull;
+            LineUtil.CreateLine(point, point2, null);
+            LineUtil.CreateLine(point2, point3, null);
             return !LineUtil.CreateLine(point3, point, null).IsNull;
         }
 

@@ -95,7 +95,7 @@ namespace TELRINEX.Views
         {
             lbInfo.Items.Clear();
 
-            if ((e.NewValue as LSEElement) is LSEElement element)
+            if (e.NewValue is LSEElement element)
             {
                 lbInfo.Items.Add($"type: {element.type}");
                 lbInfo.Items.Add($"uuid: {element.uuid}");

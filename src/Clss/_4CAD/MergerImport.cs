@@ -144,7 +144,7 @@ namespace ELNERIO.Clss._4CAD
 
 			try
 			{
-				ImageUtil.Delete(new[] { path }.Select(t => t));
+				ImageUtil.Delete(new[] { path });
 			}
 			catch (System.Exception ex)
 			{
