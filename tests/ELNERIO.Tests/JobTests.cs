@@ -41,7 +41,7 @@ namespace ELNERIO.Tests
         }
 
         [Fact]
-        public void J01_InitializeSetsPluginInfoLicenceLetterAndLogNameBeforeTheRibbon()
+        public void InitializeSetsPluginInfoLicenceLetterAndLogNameBeforeTheRibbon()
         {
             Assert.ThrowsAny<Exception>(() => new App().Initialize());
             Assert.Equal("4AutoCAD", PluginInfo.plugin);
@@ -50,7 +50,7 @@ namespace ELNERIO.Tests
         }
 
         [Fact]
-        public void J02_AboutShowsNameVersionAndLicence()
+        public void AboutShowsNameVersionAndLicence()
         {
             PluginInfo.plugin = "4AutoCAD";
             string[] texts = null;
@@ -59,7 +59,7 @@ namespace ELNERIO.Tests
         }
 
         [Fact]
-        public void J03_ActivationWithoutLicenceFileIsRefusedAndGuardedCommandsToo()
+        public void ActivationWithoutLicenceFileIsRefusedAndGuardedCommandsToo()
         {
             Cad.NewDrawing();
             File.Delete(Cad.DataFile("license.xml"));
@@ -73,7 +73,7 @@ namespace ELNERIO.Tests
         }
 
         [Fact]
-        public void J05_OptionsWriteWhatWasSetReadItBackAndRewriteLoadLsp()
+        public void OptionsWriteWhatWasSetReadItBackAndRewriteLoadLsp()
         {
             Cad.NewDrawing(importAsDwg: true);
             string loadLsp = Path.Combine(PluginDir, "Load.lsp");
@@ -108,7 +108,7 @@ namespace ELNERIO.Tests
         }
 
         [Fact]
-        public void J06a_SectionAsImagesInsertsTilesSectionViewAndUcs()
+        public void SectionAsImagesInsertsTilesSectionViewAndUcs()
         {
             Document doc = Cad.NewDrawing();
             Database db = doc.Database;
@@ -127,7 +127,7 @@ namespace ELNERIO.Tests
         }
 
         [Fact]
-        public void J06b_SectionAsDwgAttachesTheLayoutXrefAndDeleteDetachesIt()
+        public void SectionAsDwgAttachesTheLayoutXrefAndDeleteDetachesIt()
         {
             Document doc = Cad.NewDrawing(importAsDwg: true);
             Database db = doc.Database;
@@ -150,7 +150,7 @@ namespace ELNERIO.Tests
         }
 
         [Fact]
-        public void J06c_PointCloudCallsLoadPCloudWithItsUnit()
+        public void PointCloudCallsLoadPCloudWithItsUnit()
         {
             Document doc = Cad.NewDrawing();
             LSEElement cloud = Cad.Element("cloudexport", "<Process><References><FilePath>/data/scan.rcp</FilePath></References></Process><Export unit=\"centimeter\"/>");
@@ -162,7 +162,7 @@ namespace ELNERIO.Tests
         }
 
         [Fact]
-        public void J06d_VectorizerGroupMakesLayerAndLinesWithXdataAndDeleteRemovesThem()
+        public void VectorizerGroupMakesLayerAndLinesWithXdataAndDeleteRemovesThem()
         {
             Document doc = Cad.NewDrawing();
             Database db = doc.Database;
@@ -187,7 +187,7 @@ namespace ELNERIO.Tests
         }
 
         [Fact]
-        public void J06e_MergerImageCoversItsShapeAndDeleteErasesIt()
+        public void MergerImageCoversItsShapeAndDeleteErasesIt()
         {
             Database db = Cad.NewDrawing().Database;
             string image = Cad.Write("merge.png", "png");
@@ -205,7 +205,7 @@ namespace ELNERIO.Tests
         }
 
         [Fact]
-        public void J06f_UnknownKindIsNotImplementedAndLeavesTheDrawing()
+        public void UnknownKindIsNotImplementedAndLeavesTheDrawing()
         {
             Database db = Cad.NewDrawing().Database;
             string shown = null;
@@ -215,7 +215,7 @@ namespace ELNERIO.Tests
         }
 
         [Fact]
-        public void J07_ConnectedPicksAreTypedInDrawingUnitsAndNotAfterDisconnect()
+        public void ConnectedPicksAreTypedInDrawingUnitsAndNotAfterDisconnect()
         {
             Cad.NewDrawing();
             string output = Cad.Output(() =>
@@ -229,7 +229,7 @@ namespace ELNERIO.Tests
         }
 
         [Fact]
-        public void J08_ToggleHandlersChangeWhatIsTyped()
+        public void ToggleHandlersChangeWhatIsTyped()
         {
             Cad.NewDrawing();
             RibbonToggleButton toggle = new RibbonToggleButton();
@@ -246,7 +246,7 @@ namespace ELNERIO.Tests
         }
 
         [Fact]
-        public void J09_SetZReadsTheTypedZ()
+        public void SetZReadsTheTypedZ()
         {
             Cad.NewDrawing();
             string output = Cad.Output(() => Cad.Connected(() =>
@@ -260,7 +260,7 @@ namespace ELNERIO.Tests
         }
 
         [Fact]
-        public void J10_FixModeKeepsTheFirstPicksCoordinate()
+        public void FixModeKeepsTheFirstPicksCoordinate()
         {
             Cad.NewDrawing();
             string output = Cad.Output(() => Cad.Connected(() =>
@@ -275,7 +275,7 @@ namespace ELNERIO.Tests
         }
 
         [Fact]
-        public void J11_LineBetweenTwoPickedMarkers()
+        public void LineBetweenTwoPickedMarkers()
         {
             Database db = Cad.NewDrawing().Database;
             UtilsBricsCAD.CreateMarker(new System.Collections.Generic.List<string> { "1 0 0", "2 1 0" });
@@ -286,7 +286,7 @@ namespace ELNERIO.Tests
         }
 
         [Fact]
-        public void J12_PickBecomesAMarker()
+        public void PickBecomesAMarker()
         {
             Document doc = Cad.NewDrawing();
             Cad.Dialogs(() => Cad.Run(new CreateMarker()), f => Cad.Pick("1 2 3"));
@@ -295,7 +295,7 @@ namespace ELNERIO.Tests
         }
 
         [Fact]
-        public void J13_TwoPicksMakeALineThreeATriangleWithMarkers()
+        public void TwoPicksMakeALineThreeATriangleWithMarkers()
         {
             Database db = Cad.NewDrawing().Database;
             int[] counts = null;
@@ -315,7 +315,7 @@ namespace ELNERIO.Tests
         }
 
         [Fact]
-        public void J14_ProjectionOntoAPickedFaceOfABox()
+        public void ProjectionOntoAPickedFaceOfABox()
         {
             Database db = Cad.NewDrawing().Database;
             Solid3d box = new Solid3d();
@@ -336,7 +336,7 @@ namespace ELNERIO.Tests
         }
 
         [Fact]
-        public void J15_ViewLogHandsTheLogFileToTheSystem()
+        public void ViewLogHandsTheLogFileToTheSystem()
         {
             string opened = Path.Combine(Cad.Dir, "opened.txt");
             string previous = Log.LOG_FILE_NAME;
@@ -358,7 +358,7 @@ namespace ELNERIO.Tests
         }
 
         [Fact]
-        public void J16_TwoPicksMakeAPolysolidCommand()
+        public void TwoPicksMakeAPolysolidCommand()
         {
             Cad.NewDrawing();
             bool pictured = false;
@@ -384,7 +384,7 @@ namespace ELNERIO.Tests
         }
 
         [Fact]
-        public void J17_AddTextTypesThePickedZ()
+        public void AddTextTypesThePickedZ()
         {
             Cad.NewDrawing();
             string output = Cad.Output(() => Cad.Connected(() =>
@@ -399,7 +399,7 @@ namespace ELNERIO.Tests
         }
 
         [Fact]
-        public void J18_UpdateInfoShowsTheNewerVersion()
+        public void UpdateInfoShowsTheNewerVersion()
         {
             PluginInfo.plugin = "4AutoCAD";
             Action<LSEPackages> onNewVersion = (Action<LSEPackages>)Delegate.CreateDelegate(typeof(Action<LSEPackages>), new App(), "UpdateChecker_OnNewVersion");
@@ -420,7 +420,7 @@ namespace ELNERIO.Tests
         }
 
         [Fact]
-        public void J19_RibbonButtonsRunTheirCommandOrSendTheLispCommand()
+        public void RibbonButtonsRunTheirCommandOrSendTheLispCommand()
         {
             Cad.NewDrawing();
             RibbonCommandHandler handler = new RibbonCommandHandler();
@@ -434,7 +434,7 @@ namespace ELNERIO.Tests
         }
 
         [Fact]
-        public void J20_AfterTerminateAMessageRaisesNothing()
+        public void AfterTerminateAMessageRaisesNothing()
         {
             Cad.NewDrawing();
             int picks = 0;
