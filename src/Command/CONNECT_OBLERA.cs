@@ -338,9 +338,9 @@ namespace ELNERIO.Command
             bool skipFunction = false;
             try
             {
-                String EVENTNAME = Autodesk.AutoCAD.ApplicationServices.Core.Application.GetSystemVariable("CMDNAMES").ToString();
+                String commandName = Autodesk.AutoCAD.ApplicationServices.Core.Application.GetSystemVariable("CMDNAMES").ToString();
 
-                switch (EVENTNAME)
+                switch (commandName)
                 {
                     case "-MTEXT":
                         ELNERIO.Clss.BCADCommandUtil.SendCommand((Math.Round(vPoint.Z, 4)).ToString(CultureInfo.InvariantCulture) + "\n ");
